@@ -173,7 +173,7 @@ public class MenuManager : MonoBehaviour
                 case "goBack":
                     // Popups are closed rather than navigated away from. A full screen with no
                     // backScreen ignores back.
-                    if (currentScreen.isPopup == true && currentScreen != load)
+                    if (currentScreen.isPopup == true && currentScreen.gameObject != load)
                     {
                         doJob("close");
                     } else
@@ -268,7 +268,7 @@ public class MenuManager : MonoBehaviour
                     Unibiller.restoreTransactions();
                     break;
                 case "showBanner":
-                    bannerView.Destroy();
+                    bannerView.Show();
                     break;
                 case "hideBanner":
                     bannerView.Hide();
