@@ -10,7 +10,6 @@ public static class Scene
     // registers level 0, builds it and starts it
     public static void start()
     {
-        Host.reset();
         Host.level(0, build);
         Application.LoadLevel(0);
         Host.frame();
@@ -127,7 +126,7 @@ public static class Scene
         sounds.soil = new[] { clip("soil1"), clip("soil2"), clip("soil3") };
 
         GameObject[] digitPrefabs = new GameObject[10];
-        for (int i = 0; i < 10; i++) digitPrefabs[i] = Host.prefab(sprite("digit" + i, i == 1 ? 20 : 40));
+        for (int i = 0; i < 10; i++) digitPrefabs[i] = Host.prefab(sprite("digit" + i, i == 1 ? 100 : 50));
         NumberToSpriteConverter score = digits("Score", digitPrefabs, 4);
         NumberToSpriteConverter combo = digits("Combo", digitPrefabs, 3.3f);
 
