@@ -148,7 +148,7 @@ public static class Scene
         camera.tag = "MainCamera";
         camera.transform.localPosition = new Vector3(4, 0, -10);
         camera.gameObject.AddComponent<CameraStabilizer>();
-        Generation generation = world(camera.gameObject);
+        world(camera.gameObject);
 
         Movement movement = player.AddComponent<Movement>();
         movement.speed = 5;
@@ -170,7 +170,7 @@ public static class Scene
         menus();
     }
 
-    static Generation world(GameObject camera)
+    static void world(GameObject camera)
     {
         Generation generation = camera.AddComponent<Generation>();
         GameObject tile = sprite("Tile", 128);
@@ -212,7 +212,6 @@ public static class Scene
         generation.obstacleGenerationDepth = new[] { 0f, 0f };
         generation.defaultDistanceFromCamera = new[] { 15f, 12f };
         generation.parentObjects = new[] { null, new GameObject("Points") };
-        return generation;
     }
 
     static void menus()
