@@ -29,8 +29,7 @@ public static class Commands
                 break;
             case "hit":
             case "pass":
-                // the first active object of that name whose collider still counts
-                GameObject other = Host.scene.Find(g => g.activeInHierarchy && g.name.StartsWith(name) && g.GetComponent<Collider2D>() != null && g.GetComponent<Collider2D>().enabled);
+                GameObject other = target(name);
                 if (other == null) return "no active object named " + name + " to " + words[0];
                 if (words[0] == "hit") Host.collide(Scene.player, other, Scene.player.transform.position);
                 else Host.trigger(Scene.player, other);
@@ -40,6 +39,12 @@ public static class Commands
         }
         Host.frame();
         return status();
+    }
+
+    // the first active object whose name starts with name and whose collider still counts
+    public static GameObject target(string name)
+    {
+        return Host.scene.Find(g => g.activeInHierarchy && g.name.StartsWith(name) && g.GetComponent<Collider2D>() != null && g.GetComponent<Collider2D>().enabled);
     }
 
     public static string status()

@@ -105,7 +105,7 @@ public class JobTests : SceneTest
     public void J5_near_miss()
     {
         run("click Play", "wait 3");
-        GameObject nearMiss = first("NearMiss");
+        GameObject nearMiss = Commands.target("NearMiss");
         Host.trigger(Scene.player, nearMiss);
         Assert.Equal(1, Movement.combo);
         Assert.Equal(1, bar.comboCount);
@@ -124,7 +124,7 @@ public class JobTests : SceneTest
     public void J6_point()
     {
         run("click Play", "wait 3");
-        GameObject point = first("Point");
+        GameObject point = Commands.target("Point");
         GameObject holder = point.transform.parent.gameObject;
         Host.trigger(Scene.player, point);
         Assert.Equal(1, Movement.score);
@@ -159,7 +159,7 @@ public class JobTests : SceneTest
         run("click Play", "wait 3");
         Movement.score = 4;
         Movement.combo = 3;
-        GameObject barrier = first("Barrier(Clone)");
+        GameObject barrier = Commands.target("Barrier");
         run("hit Barrier");
         Assert.Same(SoundList.stabS, played().Last());
         Assert.Null(obj("NearMissEffect"));

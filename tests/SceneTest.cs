@@ -41,9 +41,4 @@ public abstract class SceneTest
     }
 
     protected static void run(params string[] commands) { foreach (string c in commands) Commands.run(c); }
-
-    protected static GameObject first(string name)
-    {
-        return Host.scene.Find(g => g.name == name && g.activeInHierarchy && g.GetComponent<Collider2D>() != null);
-    }
 }
