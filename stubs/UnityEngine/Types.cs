@@ -74,7 +74,7 @@ namespace UnityEngine
         internal static System.Random generator = new System.Random(1);
 
         // the int form leaves out max, the float form takes it in
-        public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
+        public static int Range(int min, int max) { return generator.Next(min, max); }
         public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
     }
 
