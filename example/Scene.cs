@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 // level 0 as the scene file would hold it: the objects and inspector values the scripts expect, with blank
