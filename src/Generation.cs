@@ -71,6 +71,17 @@ public class Generation : MonoBehaviour {
 
             }
         }
+        if (isTileGenerationOn && !tileInitialized)
+        {
+            tileInitialized = true;
+            tileGenerationGap = tile.GetComponent<SpriteRenderer>().sprite.texture.width / 100f;
+            int count = -Mathf.CeilToInt(initialTileGenerationCount / 2);
+            for (int i = 0; i < initialTileGenerationCount; i++)
+            {
+                lastGeneratedTile = (GameObject)Instantiate(tile, new Vector3(transform.position.x + tileGenerationGap * count, tileGenerationHeight, tileGenerationDepth), Quaternion.identity);
+                count += 1;
+            }
+        }
         if (isTileGenerationOn && Vector2.Distance(transform.position, lastGeneratedTile.transform.position) < minDistanceBetweenCameraAndLastTile)
         {
             tileGeneration();

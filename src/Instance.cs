@@ -34,28 +34,32 @@ public class Instance : MonoBehaviour {
         Debug.Log(presetName);
         GameObject newScreen = null;
 
-        newScreen = (GameObject)Instantiate(Resources.Load<GameObject>("Plugins/MenuManager/Prefabs/Screens/"+presetName));
-
-        if(presetName == "Settings")
+        GameObject preset = Resources.Load<GameObject>("Plugins/MenuManager/Prefabs/Screens/"+presetName);
+        if (preset != null)
         {
-            newScreen.GetComponent<MenuScreen>().type = 1;
+            newScreen = (GameObject)Instantiate(preset);
         }
-
-
-        int type = newScreen.GetComponent<MenuScreen>().type;
-
-        //Setting a default style for a popup screen
-        if (type == 1)
-        {
-            newScreen.GetComponent<MenuScreen>().isPopup = true;
-        }
-
-        newScreen.GetComponent<MenuScreen>().instance = this;
-
-        panelDepth[type+1] += 10;
 
         if (newScreen != null)
         {
+            if(presetName == "Settings")
+            {
+                newScreen.GetComponent<MenuScreen>().type = 1;
+            }
+
+
+            int type = newScreen.GetComponent<MenuScreen>().type;
+
+            //Setting a default style for a popup screen
+            if (type == 1)
+            {
+                newScreen.GetComponent<MenuScreen>().isPopup = true;
+            }
+
+            newScreen.GetComponent<MenuScreen>().instance = this;
+
+            panelDepth[type+1] += 10;
+
             newScreen.transform.parent = transform;
             newScreen.name = name;
             newScreen.transform.localScale = Vector3.one;

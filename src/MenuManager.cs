@@ -318,7 +318,11 @@ public class MenuManager : MonoBehaviour
     private static void RequestInterstitial()
     {
         string interstitialId = "YOUR_INTERSTITIAL_AD_UNIT_ID";
-        // Create an interstitial.
+        // Create an interstitial in place of the previous one.
+        if (interstitial != null)
+        {
+            interstitial.Destroy();
+        }
         interstitial = new InterstitialAd(interstitialId);
         // Register for ad events.
         interstitial.AdLoaded += HandleInterstitialLoaded;

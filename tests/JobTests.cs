@@ -99,6 +99,15 @@ public class JobTests : SceneTest
         Host.collide(barriers[0], barriers[1], before);
         Assert.NotEqual(before.y, barriers[0].transform.position.y);
         Assert.InRange(barriers[0].transform.position.y, -3, 3);
+
+        // off at start, switched on later: the initial tiles are laid around the camera then
+        Host.level(0, () => { Scene.build(); Camera.main.GetComponent<Generation>().isTileGenerationOn = false; });
+        Application.LoadLevel(0);
+        run("wait 1");
+        Assert.Empty(named("Tile(Clone)"));
+        Camera.main.GetComponent<Generation>().turnOnTileGeneration();
+        run("wait 1");
+        Assert.Contains(named("Tile(Clone)"), t => Math.Abs(t.transform.position.x - Camera.main.transform.position.x) < .7f);
     }
 
     [Fact]

@@ -54,7 +54,7 @@ namespace GoogleMobileAds.Api
 
     public class InterstitialAd
     {
-        // "new", "loaded" or "shown"
+        // "new", "loaded", "shown" or "destroyed"
         public string state = "new";
 
         public event EventHandler<EventArgs> AdLoaded;
@@ -74,5 +74,7 @@ namespace GoogleMobileAds.Api
             state = "shown";
             Debug.Log("InterstitialAd: shown");
         }
+
+        public void Destroy() { state = "destroyed"; }
     }
 }
