@@ -6,11 +6,11 @@ using GooglePlayGames;
 using UnityEngine;
 using Xunit;
 
-// one test a job of ../shared/JOBS.md
-public class JobTests : SceneTest
+// one test for each thing the game does
+public class GameTests : SceneTest
 {
     [Fact]
-    public void J1_start_screen()
+    public void start_screen()
     {
         Assert.Same(screen("MainScreen"), MenuManager.currentScreen);
         Assert.True(obj("MainScreen").activeSelf);
@@ -43,7 +43,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J2_start_a_run()
+    public void start_a_run()
     {
         GameObject witch = obj("Witch");
         run("click Play");
@@ -61,7 +61,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J3_fly()
+    public void fly()
     {
         run("click Play", "wait 0.5", "tap");
         Assert.Equal(-50, body.velocity.y);
@@ -83,7 +83,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J4_world()
+    public void world()
     {
         List<GameObject> tiles = named("Tile(Clone)");
         Assert.Contains(tiles, t => Math.Abs(t.transform.position.x) < .7f);
@@ -111,7 +111,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J5_near_miss()
+    public void near_miss()
     {
         run("click Play", "wait 3");
         GameObject nearMiss = Commands.target("NearMiss");
@@ -130,7 +130,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J6_point()
+    public void point()
     {
         run("click Play", "wait 3");
         GameObject point = Commands.target("Point");
@@ -150,7 +150,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J7_combo_drain()
+    public void combo_drain()
     {
         run("click Play", "wait 3", "pass NearMiss", "wait 5");
         Assert.InRange(bar.slider.value, .45f, .55f);
@@ -163,7 +163,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J8_death()
+    public void death()
     {
         run("click Play", "wait 3");
         Movement.score = 4;
@@ -185,7 +185,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J9_game_over_labels()
+    public void game_over_labels()
     {
         run("click Play", "wait 3");
         Movement.score = 40;
@@ -209,7 +209,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J10_restart()
+    public void restart()
     {
         BannerView before = banner;
         GameObject oldPlayer = Scene.player;
@@ -228,7 +228,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J11_pause_and_continue()
+    public void pause_and_continue()
     {
         run("click Play", "wait 0.5");
         for (int i = 0; i < 5; i++)
@@ -245,7 +245,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J12_menu_navigation()
+    public void menu_navigation()
     {
         run("click Settings", "wait 0.5");
         Assert.Same(screen("SettingsScreen"), MenuManager.currentScreen);
@@ -256,7 +256,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J13_sound_toggle()
+    public void sound_toggle()
     {
         run("click Sound");
         Assert.Equal(0, AudioListener.volume);
@@ -267,7 +267,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J14_remove_ads_and_restore()
+    public void remove_ads_and_restore()
     {
         string asked = null;
         bool loadingShown = false;
@@ -297,7 +297,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J15_banner()
+    public void banner_show_and_hide()
     {
         MenuManager.doJob("hideBanner");
         Assert.Equal("hidden", banner.state);
@@ -306,14 +306,14 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J16_leaderboard()
+    public void leaderboard()
     {
         run("click Leaderboards");
         Assert.Contains("AndroidClient: ShowLeaderboardUI", log.ToString());
     }
 
     [Fact]
-    public void J17_screen_fade()
+    public void screen_fade()
     {
         SpriteRenderer fade = obj("Fade").GetComponent<SpriteRenderer>();
         Fade.play(.5f);
@@ -331,7 +331,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J18_digits()
+    public void number_digits()
     {
         NumberToSpriteConverter score = obj("Score").GetComponent<NumberToSpriteConverter>();
         score.numberToSprite(10);
@@ -344,7 +344,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J19_parallax_background()
+    public void parallax_background()
     {
         Transform background = obj("Background").transform;
         Assert.Equal(new[] { "SingleSpriteStatic", "SingleSpriteRepeat", "MultipleObjectGeneration" }, digits("Background"));
@@ -356,7 +356,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J20_menu_authoring()
+    public void menu_authoring()
     {
         Instance instance = obj("UI Root").GetComponent<Instance>();
         instance.createNewScreen("Extra", "Settings");
@@ -374,7 +374,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J21_language()
+    public void language()
     {
         run("click Settings", "wait 0.5");
         UIPopupList list = obj("Language").GetComponent<UIPopupList>();
@@ -385,7 +385,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J22_button_activate()
+    public void button_activate()
     {
         run("click Settings", "wait 0.5", "click HideTips");
         Assert.False(obj("Tips").activeSelf);
@@ -396,7 +396,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J23_game_manager()
+    public void game_manager()
     {
         GameManager manager = new GameObject("GameManager").AddComponent<GameManager>();
         Host.frame();
@@ -419,7 +419,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void J24_quit()
+    public void quit()
     {
         Host.quit();
         foreach (string name in new[] { "GameOverScreen", "PauseScreen", "LoadingScreen", "SettingsScreen" })
