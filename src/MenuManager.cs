@@ -59,7 +59,7 @@ public class MenuManager : MonoBehaviour
 
         menuManager = this;
 
-        currentScreen = (MenuScreen) mainScreen.GetComponent<MenuScreen>();
+        currentScreen = mainScreen.GetComponent<MenuScreen>();
         mainScreen.SetActive(true);
 
         if (adsDisabled == 0)
@@ -85,11 +85,11 @@ public class MenuManager : MonoBehaviour
             Unibiller.onPurchaseRefunded += onPurchaseRefunded;
             Unibiller.onPurchaseCancelled += onPurchaseCancelledOrFailed;
             Unibiller.onPurchaseFailed += onPurchaseCancelledOrFailed;
-            Unibiller.onTransactionsRestored += handleRefund;
+            Unibiller.onTransactionsRestored += handleTransactionsRestored;
         }
     }
 
-    void handleRefund(bool obj)
+    void handleTransactionsRestored(bool obj)
     {
         // Closes whatever screen is current. After removeads, that is the loading popup opened
         // before the purchase.
