@@ -7,8 +7,7 @@ public class BackgroundSystem : MonoBehaviour {
     public void addLayer(string type)
     {
         layerCount++;
-        GameObject newLayer = null;
-        newLayer = (GameObject)Instantiate(Resources.Load<GameObject>("Plugins/2DPlatformBackgroundManager/Prefabs/"+type));
+        GameObject newLayer = (GameObject)Instantiate(Resources.Load<GameObject>("Plugins/2DPlatformBackgroundManager/Prefabs/"+type));
 
         newLayer.transform.parent = transform;
         newLayer.transform.localScale = Vector3.one;

@@ -49,7 +49,7 @@ public class Generation : MonoBehaviour {
             minDistanceBetween2Obstacles = new float[obstacles.Length];
             for (int i = 0; i < obstacles.Length;i++)
             {
-                lastGeneratedObstaclePosition[i] = new Vector3(0, 0, 0);
+                lastGeneratedObstaclePosition[i] = Vector3.zero;
                 minDistanceBetween2Obstacles[i] = Random.Range(minDistanceBetween2ObstaclesFrom[i], minDistanceBetween2ObstaclesTo[i]);
 
             }
@@ -66,7 +66,7 @@ public class Generation : MonoBehaviour {
             minDistanceBetween2Obstacles = new float[obstacles.Length];
             for (int i = 0; i < obstacles.Length; i++)
             {
-                lastGeneratedObstaclePosition[i] = new Vector3(0, 0, 0);
+                lastGeneratedObstaclePosition[i] = Vector3.zero;
                 minDistanceBetween2Obstacles[i] = Random.Range(minDistanceBetween2ObstaclesFrom[i], minDistanceBetween2ObstaclesTo[i]);
 
             }

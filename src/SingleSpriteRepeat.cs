@@ -25,7 +25,7 @@ public class SingleSpriteRepeat : Layer {
         {
             float width = obj1.transform.localScale.x * -sprite.bounds.size.x;
             obj1.transform.localPosition = new Vector3(-width, 0, 0);
-            obj2.transform.localPosition = new Vector3(0,0,0);
+            obj2.transform.localPosition = Vector3.zero;
             obj3.transform.localPosition = new Vector3(width, 0, 0);
             obj1.GetComponent<LayerSprite>().width = Mathf.Abs(width);
             obj2.GetComponent<LayerSprite>().width = Mathf.Abs(width);
