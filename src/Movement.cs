@@ -303,8 +303,8 @@ public class Movement : MonoBehaviour {
 	//when the player collides he stops moving
 	//displays Jesus and then he changes the gamestate
 
-	public IEnumerator endGameWithDelay(float et){
-		float endTime = Time.time + et;
+	public IEnumerator endGameWithDelay(float delay){
+		float endTime = Time.time + delay;
 		while(endTime > Time.time){
 			yield return null;
 		}

@@ -28,7 +28,7 @@ public class Point : MonoBehaviour {
 
 			// This object is detached before the parent is destroyed so its particles keep
 			// playing.
-			GameObject child = transform.parent.gameObject;
+			GameObject parent = transform.parent.gameObject;
 			//animate +1 text
 			transform.parent = null;
 			//disable trigger
@@ -44,7 +44,7 @@ public class Point : MonoBehaviour {
 			//destroy +1 object because no need for it to be there anymore
 			pS.startLifetime = .5f;
 
-			Destroy(child);
+			Destroy(parent);
 		}
 	}
 }
