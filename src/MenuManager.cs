@@ -85,11 +85,11 @@ public class MenuManager : MonoBehaviour
             Unibiller.onPurchaseRefunded += onPurchaseRefunded;
             Unibiller.onPurchaseCancelled += onPurchaseCancelledOrFailed;
             Unibiller.onPurchaseFailed += onPurchaseCancelledOrFailed;
-            Unibiller.onTransactionsRestored += handleTransactionsRestored;
+            Unibiller.onTransactionsRestored += handleRefund;
         }
     }
 
-    void handleTransactionsRestored(bool obj)
+    void handleRefund(bool obj)
     {
         // Closes whatever screen is current. After removeads, that is the loading popup opened
         // before the purchase.
